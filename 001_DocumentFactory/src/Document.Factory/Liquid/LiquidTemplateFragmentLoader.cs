@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Document.Factory.Liquid
+{
+  using Document.Factory.Core;
+
+  public class LiquidTemplateFragmentLoader
+  {
+    public LiquidTemplateFragmentLoader(IEnumerable<string> source)
+    {
+      mSource = source.ToList();
+    }
+
+    public LiquidTemplateFragment Fragment()
+    {
+      var result = new LiquidTemplateFragment(mSource);
+      return result;
+    }
+
+    private readonly List<string> mSource;
+  }
+}

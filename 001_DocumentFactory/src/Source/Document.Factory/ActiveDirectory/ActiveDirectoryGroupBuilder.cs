@@ -1,0 +1,8 @@
+namespace Document.Factory.ActiveDirectory
+{
+    using YamlDotNet.RepresentationModel;
+
+    public class ActiveDirectoryGroupBuilder : YamlVisitor
+    {
+    }
+}
