@@ -120,13 +120,14 @@ namespace Document.Factory
 	    LogAction("Liquid template rendering.");
 
 	    var providers = new List<IPropertyProvider>();
+	    providers.Add(Overrides);
 	    providers.Add(mDefines.ToPropertyProvider());
 	    providers.AddRange(Content.OfType<BaseDataFragment>().Select(f => f.ContentData()).Where(d => d != null));
 	    
 	    var aggregate = new AggregatePropertyProvider(providers);
 
 	    var renderer = new LiquidRenderer(template);
-	    renderer.Add(provider: aggregate);
+	    renderer.Add(properties: aggregate);
 	    IFragment doc = renderer.Render();
 	    return doc;
 	}
@@ -143,7 +144,7 @@ namespace Document.Factory
 	{
 	    if(htmlFragment.SpecifiesCss(cssFragment.Id)) {
 		LogAction("Embedding {0} into {1}.", cssFragment.Description, htmlFragment.Description);
-		htmlFragment.AddCss(content: cssFragment.Content);
+		htmlFragment.AddCss(css: cssFragment.Content);
 	    }
 	}
 
@@ -151,12 +152,12 @@ namespace Document.Factory
 	{
 	    var filename = "index.html";
 	    if (OriginalFile != null) {
-		filename = OriginalFile.ChangeExtension(extension: ".html").Name;
+		filename = OriginalFile.ChangeExtension(newExtension: ".html").Name;
 	    }
 	    LogInformation("Saving generated html to {0}.", filename);
 	    var saver = new HtmlFragmentSaver(fragment: html);
 	    FileInfo file = OutputFolder.EnsureExists().Combine(fileName: filename);
-	    saver.Save(output: file);
+	    saver.Save(file: file);
 	}
 
 	private void LogAction(string template, params object[] values)

@@ -34,7 +34,7 @@ namespace Document.Factory.Html
         return true;
 
       var cssIds = Css.Split(new [] {',', ';'});
-      var trimmedCssIds = cssIds.Where(s => !string.IsNullOrWhiteSpace(s)).ToList();
+      var trimmedCssIds = cssIds.Where(s => !string.IsNullOrWhiteSpace(s)).Select(s => s.Trim()).ToList();
       if (trimmedCssIds.Count == 0)
         return true;
 

@@ -27,7 +27,7 @@ namespace Document.Factory.Liquid
         templateContext[name] = drop;
       }
 
-      var parameters = new DotLiquid.RenderParameters();
+      var parameters = new DotLiquid.RenderParameters(System.Globalization.CultureInfo.CurrentCulture);
       parameters.LocalVariables = templateContext;
 
       var result = parsedTemplate.Render(parameters);

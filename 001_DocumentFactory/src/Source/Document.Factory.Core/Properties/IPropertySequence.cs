@@ -1,0 +1,9 @@
+namespace Document.Factory.Core
+{
+    using System.Collections.Generic;
+
+    public interface IPropertySequence : IProperty
+    {
+        IEnumerable<IProperty> Sequence();
+    }
+}
