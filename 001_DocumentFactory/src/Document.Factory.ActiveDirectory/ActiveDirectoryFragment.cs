@@ -51,8 +51,7 @@ namespace Document.Factory.ActiveDirectory
 
             foreach (var kvp in mGroups.Where(g => g.Value != null))
             {
-                var p = new InstancePropertyProvider(kvp.Value);
-                builder.Add(kvp.Key, p);
+                builder.Add(kvp.Key, new InstancePropertyProvider(kvp.Value));
             }
 
             return builder.ToPropertyProvider();
@@ -66,8 +65,7 @@ namespace Document.Factory.ActiveDirectory
             foreach (var g in instances)
             {
                 logger.Detail("Querying for {0} ({1})", g.Name, g.Group);
-                var p = mActiveDirectoryProvider.FindGroup(g.Context, g.Group);
-                mGroups[g.Name] = p;
+                mGroups[g.Name] = mActiveDirectoryProvider.FindGroup(g.Context, g.Group);
             }
         }
 

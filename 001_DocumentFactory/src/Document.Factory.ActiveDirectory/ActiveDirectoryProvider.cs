@@ -16,8 +16,7 @@ namespace Document.Factory.ActiveDirectory
                 // Get the search...
                 using (var searcher = new PrincipalSearcher(group))
                 {
-                    var result = (GroupPrincipal) searcher.FindOne();
-                    return result;
+                    return (GroupPrincipal) searcher.FindOne();
                 }
             }
         }

@@ -26,8 +26,7 @@ namespace Document.Factory.Css
 
     public CssFragment Fragment()
     {
-      var result = new CssFragment(mSource);
-      return result;
+      return new CssFragment(mSource);
     }
 
     private readonly List<string> mSource;

@@ -21,8 +21,7 @@ namespace Document.Factory.Markdown {
         /// </summary>
         /// <returns>A new Fragment object.</returns>
         public MarkdownFragment Fragment() {
-            var fragment = new MarkdownFragment(content: mSource);
-            return fragment;
+            return new MarkdownFragment(content: mSource);
         }
     }
 }

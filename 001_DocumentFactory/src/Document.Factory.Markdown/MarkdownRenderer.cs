@@ -34,8 +34,7 @@ namespace Document.Factory.Markdown
 	{
 	    var text = string.Join(Environment.NewLine, mSource.Content);
 	    var engine = new global::MarkdownSharp.Markdown();
-	    IList<string> lines = engine.Transform(text).AsLines();
-	    var htmlFragment = new HtmlFragment(content: lines);
+	    var htmlFragment = new HtmlFragment(content: engine.Transform(text).AsLines());
 	    htmlFragment.AddParent(mSource);
 	    if (!string.IsNullOrWhiteSpace(mSource.Title)) {
 		htmlFragment.AddTitle(mSource.Title);

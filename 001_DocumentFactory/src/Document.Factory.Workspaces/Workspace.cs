@@ -106,8 +106,7 @@ namespace Document.Factory.Workspaces {
         }
 
         private Action FindActionToExecute() {
-            Action nextAction = mRules.Select(r => r.ProvideAction()).FirstOrDefault(a => a != null);
-            return nextAction;
+            return mRules.Select(r => r.ProvideAction()).FirstOrDefault(a => a != null);
         }
     }
 }

@@ -42,8 +42,7 @@ namespace Document.Factory.Workspaces
 
 	private void ApplyRule(TSource item)
 	{
-	    TResult result = mTransformation(item);
-	    Workspace.AddItem((TItem)result);
+	    Workspace.AddItem(mTransformation(item));
 	    mAlreadyTransformed.Add(item);
 	}
     }

@@ -49,30 +49,26 @@ namespace Document.Factory
     private IFragment CreateCssFragment(IList<string> content)
     {
       var loader = new CssFragmentLoader(content);
-      var fragment = loader.Fragment();
-      return fragment;
+      return loader.Fragment();
     }
 
     private IFragment CreateHtmlFragment(IList<string> content)
     {
       var loader = new HtmlFragmentLoader();
       loader.AddContent(content);
-      var fragment = loader.ToHtmlFragment();
-      return fragment;
+      return loader.ToHtmlFragment();
     }
 
     private IFragment CreateLiquidTemplateFragment(IList<string> content)
     {
       var loader = new LiquidTemplateFragmentLoader(content);
-      var fragment = loader.Fragment();
-      return fragment;
+      return loader.Fragment();
     }
 
     private IFragment CreateMarkdownFragment(IList<string> content)
     {
       var loader = new MarkdownFragmentLoader(content);
-      var fragment = loader.Fragment();
-      return fragment;
+      return loader.Fragment();
     }
 
     private IFragment CreateTextFragment(IList<string> content)

@@ -128,16 +128,14 @@ namespace Document.Factory
 
 	    var renderer = new LiquidRenderer(template);
 	    renderer.Add(properties: aggregate);
-	    IFragment doc = renderer.Render();
-	    return doc;
+	    return renderer.Render();
 	}
 
 	private HtmlFragment RenderMarkdown(MarkdownFragment markdown)
 	{
 	    LogAction("Markdown rendering.");
 	    var renderer = new MarkdownRenderer(source: markdown);
-	    HtmlFragment html = renderer.Render();
-	    return html;
+	    return renderer.Render();
 	}
 
 	private void LinkCssToHtml(CssFragment cssFragment, HtmlFragment htmlFragment)

@@ -30,9 +30,7 @@ namespace Document.Factory.Liquid
       var parameters = new DotLiquid.RenderParameters(System.Globalization.CultureInfo.CurrentCulture);
       parameters.LocalVariables = templateContext;
 
-      var result = parsedTemplate.Render(parameters);
-
-      return result.AsLines();
+      return parsedTemplate.Render(parameters).AsLines();
     }
 
     public LiquidRenderer(LiquidTemplateFragment template)

@@ -14,8 +14,7 @@ namespace Document.Factory.Liquid
 
     public LiquidTemplateFragment Fragment()
     {
-      var result = new LiquidTemplateFragment(mSource);
-      return result;
+      return new LiquidTemplateFragment(mSource);
     }
 
     private readonly List<string> mSource;
