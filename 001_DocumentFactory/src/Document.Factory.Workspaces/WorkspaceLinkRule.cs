@@ -15,16 +15,16 @@ namespace Document.Factory.Workspaces {
         private readonly List<Tuple<TSource, TTarget>> mAlreadyProcessed
             = new List<Tuple<TSource, TTarget>>();
 
-        private readonly Action<TSource, TTarget> mProcess;
+        private readonly Action<TSource, TTarget> mLink;
 
         /// <summary>
         ///  Initializes a new instance.
         /// </summary>
         /// <param name="workspace">The workspace.</param>
-        /// <param name="transformation">The transformation to apply.</param>
-        public WorkspaceLinkRule(Workspace<TItem> workspace, Action<TSource, TTarget> transformation)
+        /// <param name="link">The link creation action.</param>
+        public WorkspaceLinkRule(Workspace<TItem> workspace, Action<TSource, TTarget> link)
             : base(workspace) {
-            mProcess = transformation;
+            mLink = link;
         }
 
         public override Action ProvideAction() {
@@ -40,7 +40,7 @@ namespace Document.Factory.Workspaces {
         }
 
         private void ApplyRule(Tuple<TSource, TTarget> item) {
-            mProcess(item.Item1, item.Item2);
+            mLink(item.Item1, item.Item2);
             mAlreadyProcessed.Add(item);
         }
     }

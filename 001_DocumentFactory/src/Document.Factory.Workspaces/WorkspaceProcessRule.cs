@@ -20,11 +20,11 @@ namespace Document.Factory.Workspaces
 	///  Initializes a new instance.
 	/// </summary>
 	/// <param name="workspace">The workspace.</param>
-	/// <param name="transformation">The transformation to apply.</param>
-	public WorkspaceProcessRule(Workspace<TItem> workspace, Action<TSource> transformation)
+	/// <param name="process">The processing operation.</param>
+	public WorkspaceProcessRule(Workspace<TItem> workspace, Action<TSource> process)
 	    : base(workspace)
 	{
-	    mProcess =transformation;
+	    mProcess = process;
 	}
 
 	public override Action ProvideAction()
